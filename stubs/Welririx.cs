@@ -1,6 +1,4 @@
-// Stand-in for the Welririx web framework, which is not to be had: only the members that
-// the project calls. Data access runs for real on PostgreSQL through Npgsql; CurrentUser
-// stands in for the sign-in service and VisualApplet.RunRoundTrip for the host.
+// Stand-in for the Welririx web framework, which is not to be had: the members that the project calls.
 using System;
 using System.Data;
 using System.Web;
@@ -39,9 +37,6 @@ namespace Welririx.Core
 		}
 	}
 
-	/// <summary>
-	/// The server application, whose folder the host sets.
-	/// </summary>
 	public static class ServerApplication
 	{
 		private static string s_Path;
@@ -54,7 +49,7 @@ namespace Welririx.Core
 	}
 
 	/// <summary>
-	/// Sign-in stand-in: the user's provider is the connection string in WELRIRIX_PROVIDER.
+	/// Sign-in stand-in: the provider is the connection string in WELRIRIX_PROVIDER.
 	/// </summary>
 	public static class CurrentUser
 	{
@@ -73,9 +68,6 @@ namespace Welririx.Core.Data
 {
 	using Welririx.Core;
 
-	/// <summary>
-	/// Runs SQL on the provider's database.
-	/// </summary>
 	public static class DataServices
 	{
 		/// <summary>
@@ -89,10 +81,6 @@ namespace Welririx.Core.Data
 				using (NpgsqlConnection connection = new NpgsqlConnection(provider))
 				using (NpgsqlCommand command = new NpgsqlCommand(sql, connection))
 				{
-					if (parameters != null)
-					{
-						command.Parameters.AddRange(parameters);
-					}
 					dataSet = new DataSet();
 					new NpgsqlDataAdapter(command).Fill(dataSet);
 				}
@@ -118,9 +106,6 @@ namespace Welririx.UI.Web
 		}
 	}
 
-	/// <summary>
-	/// The context of an applet's round trip.
-	/// </summary>
 	public class VisualContext
 	{
 		/// <summary>
@@ -128,7 +113,7 @@ namespace Welririx.UI.Web
 		/// </summary>
 		public System.Web.UI.Page Page
 		{
-			get { return HttpContext.Current == null ? null : HttpContext.Current.Handler as System.Web.UI.Page; }
+			get { return HttpContext.Current?.Handler as System.Web.UI.Page; }
 		}
 	}
 
@@ -144,7 +129,7 @@ namespace Welririx.UI.Web
 		protected abstract string PageUrl { get; }
 
 		/// <summary>
-		/// The applet's pages stand in the application's root folder.
+		/// The application's root folder.
 		/// </summary>
 		protected string PagePath
 		{
@@ -156,17 +141,11 @@ namespace Welririx.UI.Web
 			get { return m_VContext; }
 		}
 
-		/// <summary>
-		/// The page that the host shows after the round trip.
-		/// </summary>
 		public string ViewPage
 		{
 			get { return m_ViewPage; }
 		}
 
-		/// <summary>
-		/// The text of the message box that the applet opened, or null.
-		/// </summary>
 		public string MessageBoxText
 		{
 			get { return m_MessageBoxText; }
@@ -235,9 +214,6 @@ namespace Welririx.UI.Web
 
 namespace Welririx.UI.Web.Controls
 {
-	/// <summary>
-	/// A Welririx page, whose head shows HeaderTitle.
-	/// </summary>
 	public class Page : System.Web.UI.Page
 	{
 		private string m_HeaderTitle;
