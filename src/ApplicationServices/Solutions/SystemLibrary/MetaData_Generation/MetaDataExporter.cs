@@ -16,8 +16,6 @@ namespace Welririx.MetaData
 		/// Writes one deployment file per product, holding the product's tables.
 		/// </summary>
 		/// <param name="productDescription">The exported file names, as HTML lines.</param>
-		/// <param name="reserved1">Reserved: false at the applet's call.</param>
-		/// <param name="reserved2">Reserved: false at the applet's call.</param>
 		/// <returns>The <see cref="Result"/> object indicating the success or error of the action.</returns>
 		public Result CreateDeploymentFiles(string outputDirectory, string provider, bool reserved1, out string productDescription, bool reserved2)
 		{
@@ -37,8 +35,7 @@ namespace Welririx.MetaData
 		}
 
 		/// <summary>
-		/// Writes, for each product, the rows that the SQL selects by its key into the file named
-		/// after it, and adds the file's name to the description.
+		/// Writes each product's rows that the SQL selects by its key into a file named after it.
 		/// </summary>
 		private Result ExportProducts(string outputDirectory, string provider, string sql, string extension, StringBuilder description)
 		{
