@@ -66,8 +66,6 @@ namespace Welririx.Core.Business
 
 namespace Welririx.Core.Data
 {
-	using Welririx.Core;
-
 	public static class DataServices
 	{
 		/// <summary>
