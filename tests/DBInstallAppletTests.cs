@@ -10,11 +10,11 @@ using Xunit;
 
 namespace Welririx.Tests
 {
-	public class JobTests
+	public class DBInstallAppletTests
 	{
 		private readonly string m_Server = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
 
-		public JobTests()
+		public DBInstallAppletTests()
 		{
 			DataSet dataSet = null;
 			Assert.True(DataServices.ExecSQL(CurrentUser.GetProvider(), "DELETE FROM METADATA.DBTABLE; DELETE FROM METADATA.PRODUCT;"
